@@ -342,12 +342,12 @@ public class Player : MonoBehaviour
     /// </summary>
     void LaunchProjectileLU()
     {
-        GameObject bullets = Instantiate(bullet, transform.position + transform.right * -1+transform.up*LookDirection, transform.rotation);
+        GameObject bullets = Instantiate(bullet, transform.position + transform.right * -1 * LookDirection + transform.up, transform.rotation);
         bullets.gameObject.GetComponent<Rigidbody2D>().velocity = new Vector3(1,-1,0) *BulletSpeed*-1;
     }
     void LaunchProjectileLD()
     {
-        GameObject bullets = Instantiate(bullet, transform.position + transform.right * -1 + transform.up * -1 * LookDirection, transform.rotation);
+        GameObject bullets = Instantiate(bullet, transform.position + transform.right * -1 * LookDirection + transform.up * -1, transform.rotation);
         bullets.gameObject.GetComponent<Rigidbody2D>().velocity = new Vector3(1, 1, 0) * BulletSpeed*-1;
     }
     void LaunchProjectileRU()
