@@ -25,8 +25,8 @@ public class Player : MonoBehaviour
     private int BulletSpeed = 30;
     private Animator animator;
     /// <summary>
-    /// Lets facing change only on the first frame of horizontal input. It is set back to true when
-    /// the axis returns to exactly 0.
+    /// Lets facing change only on the first frame of horizontal input, or when the input turns
+    /// against the facing. It is set back to true when the axis returns to exactly 0.
     /// </summary>
     private bool egyszer;
     /// <summary>
@@ -56,7 +56,7 @@ public class Player : MonoBehaviour
 
         hInput=Input.GetAxis("Horizontal");
         animator.SetFloat("PlayerSpeed", Mathf.Abs(hInput));
-        if (hInput != 0 && egyszer == true)
+        if (hInput != 0 && (egyszer == true || hInput * LookDirection < 0))
         {
             if (hInput < 0)
             {

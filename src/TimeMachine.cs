@@ -69,8 +69,7 @@ public class TimeMachine : MonoBehaviour
     
     void TimeBackward()
     {
-        // Only a backward trip rolls a new spot. TimeForward reuses the last RandomX and RandomY,
-        // which are 0 if never rolled.
+        // Each trip rolls a new spot for the fragment.
         roll_random();
         data.CurrentTimezone -= 1;
 
@@ -95,6 +94,7 @@ public class TimeMachine : MonoBehaviour
 
     void TimeForward()
     {
+        roll_random();
         data.CurrentTimezone += 1;
 
         if (data.CurrentTimezone == data.CorrectTimezone)

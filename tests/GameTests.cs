@@ -54,6 +54,11 @@ public class GameTests
         Assert.InRange(Hero.position.x, 4.9f, 5.1f);
         Assert.True(Hero.right.x < -0.99f);
 
+        // Turning straight from a to d, with no frame at rest, turns the hero too.
+        Step(30, "d");
+        Assert.InRange(Hero.position.x, 9.9f, 10.1f);
+        Assert.True(Hero.right.x > 0.99f);
+
         Step(1);
         Assert.Equal(0, GameObject.Find("Player").GetComponent<Animator>().GetFloat("PlayerSpeed"));
     }
@@ -129,7 +134,10 @@ public class GameTests
         Travel("TimeMachine2", 2);
         Assert.Equal("Timezone: 2", Text("Timezone"));
         Travel("TimeMachine2", 3);
-        Assert.Equal(new Color(1, 0, 0, 1), Tagged("Fragment").Single().GetComponent<SpriteRenderer>().color);
+        GameObject fragment = Tagged("Fragment").Single();
+        Assert.Equal(new Color(1, 0, 0, 1), fragment.GetComponent<SpriteRenderer>().color);
+        // A forward trip rolls a spot too; no Y band holds 0.
+        Assert.NotEqual(0, fragment.transform.position.y);
         Travel("TimeMachine1", 2);
         Assert.Empty(Tagged("Fragment"));
         Travel("TimeMachine1", 1);
