@@ -75,7 +75,7 @@ public class TimeMachine : MonoBehaviour
 
         if (data.CurrentTimezone == data.CorrectTimezone)
         {
-            GameObject fragment = (GameObject)Instantiate(Fragment, new Vector3(RandomX, RandomY, 0), Quaternion.identity);
+            GameObject fragment = Instantiate(Fragment, new Vector3(RandomX, RandomY, 0), Quaternion.identity);
             // The colour depends on FragmentsCollected at the moment of spawning.
             SelectFragmentColor();
             fragment.GetComponent<SpriteRenderer>().color = FragmentColor;
@@ -99,7 +99,7 @@ public class TimeMachine : MonoBehaviour
 
         if (data.CurrentTimezone == data.CorrectTimezone)
         {
-            GameObject fragment = (GameObject)Instantiate(Fragment, new Vector3(RandomX, RandomY, 0), Quaternion.identity);
+            GameObject fragment = Instantiate(Fragment, new Vector3(RandomX, RandomY, 0), Quaternion.identity);
             SelectFragmentColor();
             fragment.GetComponent<SpriteRenderer>().color = FragmentColor;
         }
