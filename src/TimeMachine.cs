@@ -120,8 +120,7 @@ public class TimeMachine : MonoBehaviour
         RandomX = Random.Range(-17, 17);
 
         // Gives 0 to 3, one of four Y bands.
-        int aaa = Random.Range(0, 4);     
-        float RandomPlace = Mathf.Round(aaa);
+        int RandomPlace = Random.Range(0, 4);
 
         if (RandomPlace == 0)
         {
